@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TaskTest : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+	
+	}
+}
