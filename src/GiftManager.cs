@@ -231,9 +231,9 @@ public class GiftManager : MonoBehaviour
             iMobileIconParam.iconNumber = 2; // iconNumberで"2"を選択
             // The icon id is kept so OnClickMissBackBUtton can hide the icon later.
             resultIconId = IMobileSdkAdsUnityPlugin.show(AdSetting.Imobile_Spot_Icon_Android,
-                IMobileSdkAdsUnityPlugin.AdType.Icon,
-                IMobileSdkAdsUnityPlugin.AdAlignPosition.Center,
-                IMobileSdkAdsUnityPlugin.AdValignPosition.Center,
+                IMobileSdkAdsUnityPlugin.AdType.ICON,
+                IMobileSdkAdsUnityPlugin.AdAlignPosition.MIDDLE,
+                IMobileSdkAdsUnityPlugin.AdValignPosition.MIDDLE,
                 iMobileIconParam);
         }
     }
