@@ -181,6 +181,7 @@ public class CampaignManager : MonoBehaviour {
 
         // Gives 500 crystals, the same amount one dragon challenge costs.
         CrystalManager.AddCrystalCount(500);
+        GetComponent<TopUIManager>().UpdateCrystalCount();
         DegreeCampaign();
 
         int left = PlayerPrefs.GetInt(KEY_Campaign, 3);

@@ -13,7 +13,9 @@ public class ParceManager : MonoBehaviour {
 		_Camp.SetActive(true);
     }
 
-    public void Check() {}
+    public void Check() {
+		GetIsReview();
+	}
 
 	public void GetIsReview()
 	{
