@@ -298,7 +298,7 @@ public static class Scene
         exp._BringManager = bring;
         var flash = Picture("LevelUpFlash", panel, "flash").gameObject;
         bring._LevelUpFlashAnimation = Tween<TweenAlpha>(flash, 1f);
-        bring._LevelUpFlashAnimation.value = bring._LevelUpFlashAnimation.to = 0f;
+        bring._LevelUpFlashAnimation.to = 0f;
         bring._LevelUpAudio = Sound(flash, "level_up");
 
         var bonus = Node("PanelLevelUpBonus", panel);

@@ -35,8 +35,8 @@ namespace UnityEngine
         const double Epsilon = 1e-6;
 
         /// <summary>Seconds of simulated time since the scene was loaded.</summary>
-        public static double time { get; private set; }
-        public static int frameCount { get; private set; }
+        static double time;
+        static int frameCount;
         public static float deltaTime => 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
 
         /// <summary>Every object of the loaded scene, depth first in child order.</summary>
