@@ -60,7 +60,6 @@ public static class GameConsole
     public static void Answer(bool yes)
     {
         if (!DialogManager.Instance.Answer(yes)) Console.WriteLine("No dialog is open.");
-        Engine.Flush();
     }
 
     public static void Choose(string name, string value)

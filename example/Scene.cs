@@ -52,6 +52,16 @@ public static class Scene
         return button;
     }
 
+    /// <summary>A button that shows (state true) or hides its target.</summary>
+    static void Toggle(string name, GameObject parent, GameObject target, bool state)
+    {
+        var go = Node(name, parent);
+        go.AddComponent<BoxCollider>();
+        var activate = go.AddComponent<UIButtonActivate>();
+        activate.target = target;
+        activate.state = state;
+    }
+
     /// <summary>A tween that waits to be played, or plays at once when the object is made.</summary>
     static T Tween<T>(GameObject go, float duration, bool playing = false, MonoBehaviour target = null, string onFinished = null) where T : UITweener, new()
     {
@@ -125,18 +135,12 @@ public static class Scene
         top.LabelCrystalCount = Label("LabelCrystalCount", topBar);
         Button("ButtonTutorial", topBar, top, "onClickOpenTutorial");
         parce._Camp = Button("ButtonOpenCampaign", topBar, top, "onClickOpenCampaign", false).gameObject;
-        var openSettings = Node("ButtonSettings", topBar);
-        openSettings.AddComponent<BoxCollider>();
         var settings = Node("PanelSettings", topBar, false);
-        openSettings.AddComponent<UIButtonActivate>().target = settings;
+        Toggle("ButtonSettings", topBar, settings, true);
         var popup = Node("LanguagePopup", settings);
         popup.AddComponent<UIPopupList>();
         popup.AddComponent<LanguageSelection>();
-        var closeSettings = Node("ButtonSettingsClose", settings);
-        closeSettings.AddComponent<BoxCollider>();
-        var close = closeSettings.AddComponent<UIButtonActivate>();
-        close.target = settings;
-        close.state = false;
+        Toggle("ButtonSettingsClose", settings, settings, false);
 
         // Bottom menu
         var menu = Node("Menu", root);

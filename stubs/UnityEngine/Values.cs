@@ -36,8 +36,6 @@ namespace UnityEngine
         }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
-
-        public override string ToString() => $"({x:0.#}, {y:0.#}, {z:0.#})";
     }
 
     public struct Quaternion
