@@ -138,7 +138,12 @@ public class CampaignManager : MonoBehaviour {
 
     public void onClickRecommend()
     {
-        // No limit check here, so every press grants crystals.
+        // Grants crystals once, as the puzzle app promotion does.
+        if (PlayerPrefs.GetInt("Recommend", 0) != 0)
+        {
+            return;
+        }
+        PlayerPrefs.SetInt("Recommend", 1);
         StartCoroutine("ObtainCrystal");
     }
 

@@ -41,7 +41,7 @@ public class CampaignRulesTests : SceneTest
         Press("CampaignRecommend");
         Press("CampaignPazz");
         Press("CampaignPazz");
-        Assert.Equal(3000, CrystalManager.GetHaveCrystalCount());
+        Assert.Equal(2500, CrystalManager.GetHaveCrystalCount());
         Assert.Equal("campaign_explain_0_left", Explain);
         Printed();
 
