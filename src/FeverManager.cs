@@ -194,7 +194,7 @@ public class FeverManager : MonoBehaviour {
         StartCoroutine(EndFeverScene());
 
         TweenScale tween = _ResultDialog.GetComponent<TweenScale>();
-        tween.tweenFactor = 0f;
+        tween.tweenFactor = 1f;
         tween.PlayReverse();
 
 		BgmManager.Instance.Play ("■㈰通常ゲームBGM");
