@@ -18,6 +18,7 @@ public class BadKingEffectManager : MonoBehaviour {
     /// </summary>
     public void StartBadKingEffect()
     {
+        CancelInvoke("PlayReverse");
         ResetTween();
         isEffectOn = true;
         _tweenPosi.PlayForward();
@@ -29,8 +30,7 @@ public class BadKingEffectManager : MonoBehaviour {
         if (isEffectOn)
         {
             isEffectOn = false;
-            // The reverse slide waits half a second; a StartBadKingEffect within that window is
-            // still followed by the delayed reverse.
+            // The reverse slide waits half a second; a StartBadKingEffect within that window cancels it.
             Invoke("PlayReverse", 0.5f);
         }
     }

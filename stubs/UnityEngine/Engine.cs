@@ -97,8 +97,7 @@ namespace UnityEngine
                 if (b.started && Runs(b)) Call(b, "Update", new object[0]);
             foreach (Pending p in invokes.Where(p => p.at <= time + Epsilon).OrderBy(p => p.at).ToList())
             {
-                invokes.Remove(p);
-                if (!p.target.destroyed) Call(p.target, p.method, new object[0]);
+                if (invokes.Remove(p) && !p.target.destroyed) Call(p.target, p.method, new object[0]);
             }
             foreach (Routine r in routines.ToList())
                 if (!r.stopped && (r.wakeFrame > 0 ? r.wakeFrame <= frameCount : r.wakeAt <= time + Epsilon)) Step(r);
@@ -113,6 +112,9 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour target, string method, float delay) =>
             invokes.Add(new Pending { at = time + delay, target = target, method = method });
+
+        internal static void CancelInvoke(MonoBehaviour target, string method) =>
+            invokes.RemoveAll(p => ReferenceEquals(p.target, target) && p.method == method);
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
