@@ -37,10 +37,17 @@ public class ParceManager : MonoBehaviour {
 			yield return null;
 		}
 		
+		if (queryTask.IsFaulted || queryTask.IsCanceled)
+		{
+			yield break;
+		}
 		IEnumerable<ParseObject> result = queryTask.Result;
 
 		IEnumerator<ParseObject> enumerator = result.GetEnumerator();
-		enumerator.MoveNext();
+		if (!enumerator.MoveNext())
+		{
+			yield break;
+		}
 
 		ParseObject obj = enumerator.Current;
 
