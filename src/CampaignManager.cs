@@ -44,15 +44,15 @@ public class CampaignManager : MonoBehaviour {
     {
         // The key is the local date plus the service, for example "20240101Tweet", so the limit
         // resets at local midnight.
-        string day = getDay() + type;
-        return PlayerPrefs.GetInt(day, 0) == 0;
+        string key = getDay() + type;
+        return PlayerPrefs.GetInt(key, 0) == 0;
     }
 
 
     private void useSNS(string type)
     {
-        string day = getDay() + type;
-        PlayerPrefs.SetInt(day, 1);
+        string key = getDay() + type;
+        PlayerPrefs.SetInt(key, 1);
     }
 
     private string getDay()

@@ -201,16 +201,16 @@ public class GiftManager : MonoBehaviour
 
     private void DamageBossMonster()
     {
-        var tween = _BossMonster.GetComponent<TweenRotation>();
+        var tweenRotation = _BossMonster.GetComponent<TweenRotation>();
         // Tweens restart from 0 so the boss reacts on every challenge, not only the first.
-        tween.tweenFactor = 0.0f;
-        tween.Play();
-        var tween2 = _BossMonster.GetComponent<TweenScale>();
-        tween2.tweenFactor = 0.0f;
-        tween2.Play();
-        var tween3 = _BossMonster.GetComponent<TweenPosition>();
-        tween3.tweenFactor = 0.0f;
-        tween3.Play();
+        tweenRotation.tweenFactor = 0.0f;
+        tweenRotation.Play();
+        var tweenScale = _BossMonster.GetComponent<TweenScale>();
+        tweenScale.tweenFactor = 0.0f;
+        tweenScale.Play();
+        var tweenPosition = _BossMonster.GetComponent<TweenPosition>();
+        tweenPosition.tweenFactor = 0.0f;
+        tweenPosition.Play();
 
         _BossMonster.GetComponent<AudioSource>().PlayOneShot(_GiftClips[1]);
 
@@ -261,16 +261,16 @@ public class GiftManager : MonoBehaviour
         string address = "gift@mail.example";
 
         //件名
-        string epmTitle = "『勇者＆ドラゴン』当選メール";
+        string mailTitle = "『勇者＆ドラゴン』当選メール";
 
         //本文
-        string epmBody = "勇者と魔法使いを育てて強くしろ！" + "\r\n" + "そして…ドラゴンを倒してギフトをGET!" + "\r\n" + "\r\n" + "新登場『勇者＆ドラゴン』！！！";
+        string mailBody = "勇者と魔法使いを育てて強くしろ！" + "\r\n" + "そして…ドラゴンを倒してギフトをGET!" + "\r\n" + "\r\n" + "新登場『勇者＆ドラゴン』！！！";
 
         //URLエンコード
-        epmBody = Uri.EscapeDataString(epmBody);
-        epmTitle = Uri.EscapeDataString(epmTitle);
+        mailBody = Uri.EscapeDataString(mailBody);
+        mailTitle = Uri.EscapeDataString(mailTitle);
 
-        Application.OpenURL("mailto:" + address + "?subject=" + epmTitle + "&body=" + epmBody);
+        Application.OpenURL("mailto:" + address + "?subject=" + mailTitle + "&body=" + mailBody);
     }
 
     public void OnClickMissBackBUtton()

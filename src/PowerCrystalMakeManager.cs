@@ -67,8 +67,8 @@ public class PowerCrystalMakeManager : SingletonMonoBehaviour<PowerCrystalMakeMa
 
     private void SetCrystalSprite(int level, Transform crystal)
     {
-        UI2DSprite index = crystal.GetComponent<UI2DSprite>();
-        index.sprite2D = getCrystalSprite(level);
+        UI2DSprite sprite = crystal.GetComponent<UI2DSprite>();
+        sprite.sprite2D = getCrystalSprite(level);
     }
 
     public Sprite getCrystalSprite(int level)
