@@ -230,7 +230,6 @@ public class BringManager : MonoBehaviour
     {
         // Uncollected crystals are saved as a count only; their positions are random again on the
         // next launch.
-        int value = _PowerCrystalParent.childCount;
-        PlayerPrefs.SetInt("saveCrystalCount", value);
+        PlayerPrefs.SetInt("saveCrystalCount", _PowerCrystalParent.childCount);
     }
 }

@@ -47,8 +47,7 @@ public class CharaBringManager : MonoBehaviour {
         // The tween finish event calls callbackGetPowerCrystal by name, so renaming that method
         // breaks arrival.
         EventDelegate ed = new EventDelegate(this, "callbackGetPowerCrystal");
-        EventDelegate.Parameter parameter = ed.parameters[0];
-        parameter.obj = crystal;
+        ed.parameters[0].obj = crystal;
         _tween.SetOnFinished(ed);
 
         _tween.from = this.transform.localPosition;

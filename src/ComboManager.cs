@@ -93,7 +93,7 @@ public class ComboManager : MonoBehaviour {
     /// </summary>
     public bool GetNextFerverType()
     {
-        _nextSuperFerver = UnityEngine.Random.Range(0, 100) == 0 ? true : false;
+        _nextSuperFerver = UnityEngine.Random.Range(0, 100) == 0;
 
         return _nextSuperFerver;
     }

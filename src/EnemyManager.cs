@@ -148,8 +148,7 @@ public class EnemyManager : MonoBehaviour {
 	/// </summary>
 	public void MoveEnemy()
 	{
-		GameObject go = _enemys[0];
-		Destroy(go);
+		Destroy(_enemys[0]);
 		_enemys.RemoveAt(0);
 
         MoveTo0(_enemys [0].transform);

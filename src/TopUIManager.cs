@@ -9,7 +9,6 @@ public class TopUIManager : MonoBehaviour {
 
 	void Start()
 	{
-		int count = getCrystalCount();
 		UpdateCrystalCount();
 	}
 
