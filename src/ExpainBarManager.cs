@@ -3,13 +3,13 @@ using UnityEngine;
 /**
  *　修行用クリスタルをクリックした数と勇者と魔法使いのレベル管理
  */
+/// <summary>
+/// Holds the collected-crystal count in PlayerPrefs and draws it as a bar whose width goes from
+/// 30 to 290.
+/// </summary>
 public class ExpainBarManager : MonoBehaviour
 {
 
-    /// <summary>
-    /// Holds the collected-crystal count in PlayerPrefs and draws it as a bar whose width goes from
-    /// 30 to 290.
-    /// </summary>
     public BringManager _BringManager;
     public UI2DSprite _ExpUi2dSprite;
 
@@ -51,11 +51,9 @@ public class ExpainBarManager : MonoBehaviour
             return 300;
         }
 
-        float value = 0;
-        // Integer division: with 260 pixels of range and 40 needed crystals the step is 6, so a
-        // full count reaches 270, not 290.
-        value = ((_maxExpSpriteWidthValue - _baseExpSpriteWidthValue) / LevelManager.CountOfNeedCrystalForNextLevelUp()) * count + _baseExpSpriteWidthValue;
-        return value;
+        // The needed count is a float, so the 260 pixels of range split evenly: at level 1, 5 crystals
+        // of 52 pixels each reach 290.
+        return ((_maxExpSpriteWidthValue - _baseExpSpriteWidthValue) / LevelManager.CountOfNeedCrystalForNextLevelUp()) * count + _baseExpSpriteWidthValue;
     }
 
     private int GetHaveExpCount()
@@ -112,9 +110,7 @@ public class ExpainBarManager : MonoBehaviour
      */
     private bool checkLevelUp(int count)
     {
-        bool result = (LevelManager.CountOfNeedCrystalForNextLevelUp() <= count);
-
-        return result;
+        return LevelManager.CountOfNeedCrystalForNextLevelUp() <= count;
     }
 
 
